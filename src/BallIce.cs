@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour of its own. Both Unity callbacks are empty.
+/// </summary>
+public class BallIce : MonoBehaviour
+{
+	// Use this for initialization
+	void Start ()
+    {
+	
+	}
+    void Update () {
+	
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class UnlockLevelPopup : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    public void UnlockLevel()
+    {
+        SoundManager.PlaySound("CLICK", true);
+
+        GameData.SetAgainTimeUnlockLevel();
+    }
+}
