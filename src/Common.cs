@@ -51,7 +51,7 @@ public class Common : MonoBehaviour
     public static string IsAppearTutorial2 = "Is_Appear_Tutorial2";
     public static string IsAppearTutorial3 = "Is_Appear_Tutorial3";
     public static string IsShowFake = "Is_Use_Level_Origin";
-    public static string IsCloseRatePopup = "Is_Sound_On";
+    public static string IsCloseRatePopup = "Is_Close_Rate_Popup";
     public static string IsPurchasedRemoveAds = "Is_Purchased_RemoveAds";
     public static string IsFirstOpenApp = "IS_FIRST_OPEN_APP";
     public static string PreviousTimeUnlockLevel = "Previous_Time_Unlock_Level";

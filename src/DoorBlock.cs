@@ -33,7 +33,7 @@ public class DoorBlock : MonoBehaviour, IAction
 
     void ControlDoorBlock()
     {
-        SoundManager.PlaySound(Common.CosmicDoor, true);
+        SoundManager.PlaySound(Common.SoundDoor, true);
 
         if (IsDoor2Block == false)
         {

@@ -367,7 +367,7 @@ public class GameData : MonoBehaviour
 
     public static int TimeUnlockNewLevel()
     {
-        var time = DateTime.Now.Subtract(DateTime.Parse(PreviousTimeUnlockLevel)).Minutes;
+        var time = (int)DateTime.Now.Subtract(DateTime.Parse(PreviousTimeUnlockLevel)).TotalMinutes;
         return time;
     }
 

@@ -95,6 +95,7 @@ public class GamePlayManagers : MonoBehaviour
 
         var TargetArr = FindObjectsOfType<Target>();
         num_Target = TargetArr.Length;
+        SaveItemUndo();
     }
 
     private void RegisterEvent()

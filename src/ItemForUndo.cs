@@ -8,6 +8,8 @@ public class ItemForUndo : MonoBehaviour
 	// Use this for initialization
 	private void Start()
 	{
+		lstTf = new List<Vector3>();
+		SaveStateItem();
 	}
 
 	private void RegisterListener()
@@ -22,8 +24,12 @@ public class ItemForUndo : MonoBehaviour
 
 	public void UndoItem()
 	{
-		var tf = lstTf[Common.SizeUndo - 1];
-		lstTf.RemoveAt(Common.SizeUndo - 1);
+		// The first saved state, the start, stays as the floor.
+		var tf = lstTf[lstTf.Count - 1];
+		if (lstTf.Count > 1)
+		{
+			lstTf.RemoveAt(lstTf.Count - 1);
+		}
 
 		if (!gameObject.activeSelf)
 		{

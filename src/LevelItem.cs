@@ -70,12 +70,13 @@ public class LevelItem : MonoBehaviour
 
         if (calculatorLevel > GameData.MaxLevel)
         {
-            if (Level == GameData.MaxLevel + 1 && GameData.TimeUnlockNewLevel() < Common.TimeUnlockNewLevel)
+            if (calculatorLevel == GameData.MaxLevel + 1 && GameData.TimeUnlockNewLevel() < Common.TimeUnlockNewLevel)
             {
                 PopupManager.Instance.OpenPopupAlertWaitTimeUnlockLevel();
             }
-            else
+            else if (calculatorLevel == GameData.MaxLevel + 1)
             {
+                PopupManager.Instance.OpenPopupUnlockNewLevel(gameObject);
             }
 
         }

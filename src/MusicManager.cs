@@ -34,9 +34,19 @@ public class MusicManager : MonoBehaviour
         }
         if (BgMusic.Equals("MUSIC"))
         {
+            currentAudio_Sound = SoundManager1.GetAudio(SoundManager1.PlaySound(MusicMainMenu));
         }
         else if (BgMusic.Equals("MUSIC"))
         {
+            currentAudio_Sound = SoundManager1.GetAudio(SoundManager1.PlaySound(MusicGamePlay));
+        }
+    }
+
+    public void StopMusic()
+    {
+        if (currentAudio_Sound != null)
+        {
+            currentAudio_Sound.Stop();
         }
     }
 

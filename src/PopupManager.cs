@@ -23,7 +23,20 @@ public class PopupManager : MonoBehaviour
         {
             Instance = this;
             DontDestroyOnLoad(gameObject);
+            KTInApp.SharedController().InitializeInApps(new[] { Common.RemoveAdsId }, new[] { "Remove Ads" }, true, true);
+            KTInApp.SharedController().KTPurchaseSuccessful += BuyRemoveAdsSuccessful;
+            KTInApp.SharedController().KTRestorePurchaseSuccessful += BuyRemoveAdsSuccessful;
         }
+    }
+
+    void BuyRemoveAdsSuccessful(string productId)
+    {
+        if (productId != Common.RemoveAdsId)
+        {
+            return;
+        }
+        GameData.IsPurchasedRemoveAds = true;
+        this.PostEvent(EventID.Buy_RemoveAds_Successful);
     }
 
     void Start()
@@ -177,9 +190,11 @@ public class PopupManager : MonoBehaviour
     //*****************IAP BỎ QUẢNG CÁO*******************//
     public void RemoveAdsIap()
     {
+        KTInApp.SharedController().Purchase(Common.RemoveAdsId, null);
     }
 
     public void RestoreAds()
     {
+        KTInApp.SharedController().RestorePurchases();
     }
 }

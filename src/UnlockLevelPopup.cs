@@ -11,6 +11,7 @@ public class UnlockLevelPopup : MonoBehaviour
     {
         SoundManager.PlaySound("CLICK", true);
 
+        GameData.MaxLevel++;
         GameData.SetAgainTimeUnlockLevel();
     }
 }
