@@ -142,13 +142,12 @@ namespace UnityEngine
             return Engine.objects.FirstOrDefault(go => !go.destroyed && go.name == name && go.activeInHierarchy);
         }
 
-        // Stand-in only: sends a message to every script on this object.
-        internal void Message(string method, object arg)
+        public void SendMessage(string methodName, object value)
         {
             foreach (var script in components.OfType<MonoBehaviour>().ToArray())
             {
                 if (!script.destroyed)
-                    Engine.Send(script, method, arg);
+                    Engine.Send(script, methodName, value);
             }
         }
     }

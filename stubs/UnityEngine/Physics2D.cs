@@ -327,11 +327,11 @@ namespace UnityEngine
         {
             if (pair.a)
             {
-                pair.a.gameObject.Message(message, pair.b);
+                pair.a.gameObject.SendMessage(message, pair.b);
             }
             if (pair.b)
             {
-                pair.b.gameObject.Message(message, pair.a);
+                pair.b.gameObject.SendMessage(message, pair.a);
             }
         }
 
