@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts the host afresh, as a new run of the game, with its saved data in a file of its
+// own; the scripts' static settings go back to their first values.
+public abstract class HostTest : IDisposable
+{
+    protected readonly string SavePath = Path.Combine(Path.GetTempPath(), "laser-test-" + Guid.NewGuid() + ".json");
+
+    protected HostTest()
+    {
+        typeof(Common).TypeInitializer.Invoke(null, null);
+        Host.Boot(SavePath);
+    }
+
+    public void Dispose()
+    {
+        File.Delete(SavePath);
+    }
+
+    protected static void Run(params string[] commands)
+    {
+        foreach (var command in commands)
+            Host.Run(command);
+    }
+
+    protected static GameObject Find(string name)
+    {
+        return GameObject.Find(name);
+    }
+
+    protected static bool Logged(string text)
+    {
+        return Engine.Logs.Any(line => line.Contains(text));
+    }
+}
