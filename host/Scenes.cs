@@ -229,6 +229,7 @@ public static partial class Host
                 Btn("Close", g.transform, () =>
                 {
                     before?.Invoke();
+                    a.ClosePopup();
                     p.ClosePopup();
                 });
             }
