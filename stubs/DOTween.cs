@@ -160,22 +160,23 @@ namespace DG.Tweening
             return a * (1 - t) + b * t;
         }
 
-        public static Tween DOFade(this Graphic target, float endValue, float duration)
+        static Tween Fade(Component target, Func<Color> get, Action<Color> set, float endValue, float duration)
         {
             return new Tween(target, duration, () =>
             {
-                float a = target.color.a;
-                return t => { Color c = target.color; c.a = Lerp(a, endValue, t); target.color = c; };
+                float a = get().a;
+                return t => { Color c = get(); c.a = Lerp(a, endValue, t); set(c); };
             });
+        }
+
+        public static Tween DOFade(this Graphic target, float endValue, float duration)
+        {
+            return Fade(target, () => target.color, c => target.color = c, endValue, duration);
         }
 
         public static Tween DOFade(this SpriteRenderer target, float endValue, float duration)
         {
-            return new Tween(target, duration, () =>
-            {
-                float a = target.color.a;
-                return t => { Color c = target.color; c.a = Lerp(a, endValue, t); target.color = c; };
-            });
+            return Fade(target, () => target.color, c => target.color = c, endValue, duration);
         }
 
         public static Tween DOFade(this CanvasGroup target, float endValue, float duration)
