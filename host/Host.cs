@@ -47,7 +47,11 @@ public static partial class Host
         Engine.Reset();
         Engine.RegisterScene("MainMenu", MainMenuScene);
         Engine.RegisterScene("GamePlay", GamePlayScene);
-        Engine.RegisterScene("InAppTest", () => Go("KTInAppTest", null).AddComponent<KTInAppTestCS>());
+        Engine.RegisterScene("InAppTest", () =>
+        {
+            loaded = true;
+            Go("KTInAppTest", null).AddComponent<KTInAppTestCS>();
+        });
         Engine.Build(BuildPrefabs);
         for (int i = 0; i < Levels.Length; i++)
         {

@@ -26,7 +26,7 @@ public class KTInApp
 
     public void Purchase(string productId, string userName)
     {
-        KTPurchaseFailed?.Invoke(NoStore);
+        KTPurchaseFailed?.Invoke(productId + ": " + NoStore);
     }
 
     public void RestorePurchases()

@@ -14,7 +14,19 @@ public abstract class HostTest : IDisposable
 
     protected HostTest()
     {
-        typeof(Common).TypeInitializer.Invoke(null, null);
+        NewRun();
+    }
+
+    // The player starts the game again on the same saved data.
+    protected void NewRun()
+    {
+        Common.IsOpenPopupInGamePlay = false;
+        Common.BackToFromGamePlay = false;
+        Common.StatePopup = PopupState.NONE;
+        Common.SizeUndo = 15;
+        Common.IsFinishAnimationPopup = true;
+        Common.IsFirstOpenGame = true;
+        Common.CurrentWorldClickToOpenLevelChoose = 1;
         Host.Boot(SavePath);
     }
 
