@@ -7,14 +7,6 @@ using Xunit;
 // Jobs 11 and 12: the tutorial, and aiming: the handle, turning, flip lasers and the beam.
 public class AimTests : HostTest
 {
-    // HostTest's TypeInitializer call does not run Common's initializer again (the runtime runs it
-    // once), so the statics these tests rely on go back to their first values here.
-    public AimTests()
-    {
-        Common.IsFinishAnimationPopup = true;
-        Common.StatePopup = PopupState.NONE;
-    }
-
     // Opens the level from the level list; even levels first close the rate popup.
     private static void Play(int level)
     {

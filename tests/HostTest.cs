@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,16 +19,15 @@ public abstract class HostTest : IDisposable
         NewRun();
     }
 
+    // Common's settings as a new process has them.
+    private static readonly Dictionary<FieldInfo, object> FirstSettings = typeof(Common)
+        .GetFields(BindingFlags.Static | BindingFlags.Public).Where(f => !f.IsLiteral).ToDictionary(f => f, f => f.GetValue(null));
+
     // The player starts the game again on the same saved data.
     protected void NewRun()
     {
-        Common.IsOpenPopupInGamePlay = false;
-        Common.BackToFromGamePlay = false;
-        Common.StatePopup = PopupState.NONE;
-        Common.SizeUndo = 15;
-        Common.IsFinishAnimationPopup = true;
-        Common.IsFirstOpenGame = true;
-        Common.CurrentWorldClickToOpenLevelChoose = 1;
+        foreach (var setting in FirstSettings)
+            setting.Key.SetValue(null, setting.Value);
         Host.Boot(SavePath);
     }
 

@@ -9,14 +9,6 @@ using Xunit;
 // and native ads, played in the host's levels (README: levels and solutions).
 public class PlayTests : HostTest
 {
-    // HostTest's TypeInitializer.Invoke does not run Common's initializer again once it has run,
-    // so the statics these tests start from are given their first values here.
-    public PlayTests()
-    {
-        Common.IsFinishAnimationPopup = true;
-        Common.BackToFromGamePlay = false;
-    }
-
     // Starts a level of a world as its level-list button does.
     private static void Play(int level, int world = 1)
     {
@@ -35,7 +27,7 @@ public class PlayTests : HostTest
     private void Restart()
     {
         Run("quit");
-        Host.Boot(SavePath);
+        NewRun();
     }
 
     [Fact]
@@ -245,8 +237,6 @@ public class PlayTests : HostTest
         Assert.False(Shows("Smoke"));
         Run("wait 6");
         Assert.False(effect);
-        // Back to world 1 for tests that follow (see the constructor's note).
-        Common.CurrentWorldClickToOpenLevelChoose = 1;
     }
 
     [Fact]
