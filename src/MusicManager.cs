@@ -32,6 +32,8 @@ public class MusicManager : MonoBehaviour
         {
             return;
         }
+        // One music plays at a time.
+        StopMusic();
         if (BgMusic.Equals("MUSIC"))
         {
             currentAudio_Sound = SoundManager1.GetAudio(SoundManager1.PlaySound(MusicMainMenu));
