@@ -17,10 +17,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -96,11 +92,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return components.OfType<T>().FirstOrDefault();
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return components.OfType<T>().ToArray();
         }
 
         public T GetComponentInChildren<T>()
@@ -179,11 +170,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return gameObject.GetComponents<T>();
         }
 
         public T GetComponentInChildren<T>()

@@ -17,9 +17,6 @@ namespace UnityEngine
         public Vector3 min;
         public Vector3 max;
 
-        public Vector3 center => (min + max) / 2;
-        public Vector3 size => max - min;
-
         public bool Intersects(Bounds o) => min.x < o.max.x && o.min.x < max.x && min.y < o.max.y && o.min.y < max.y;
     }
 

@@ -24,7 +24,5 @@ namespace UnityEngine
         }
 
         public Texture2D texture => null;
-        public bool isDone => true;
-        public string error => "no network";
     }
 }

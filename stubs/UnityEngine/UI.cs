@@ -79,7 +79,6 @@ namespace UnityEngine.Events
         UnityAction calls;
 
         public void AddListener(UnityAction call) => calls += call;
-        public void RemoveListener(UnityAction call) => calls -= call;
 
         // Like Unity, an exception in a listener is logged, not thrown to the caller.
         public void Invoke()
@@ -100,7 +99,6 @@ namespace UnityEngine.Events
         UnityAction<T> calls;
 
         public void AddListener(UnityAction<T> call) => calls += call;
-        public void RemoveListener(UnityAction<T> call) => calls -= call;
         public void Invoke(T arg) => calls?.Invoke(arg);
     }
 }
