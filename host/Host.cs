@@ -1,3 +1,4 @@
+// Stand-in for the Unity player: registers the scenes, prefabs and level data and runs typed commands.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

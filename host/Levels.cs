@@ -1,3 +1,4 @@
+// Stand-in for the prefabs and level assets made in the Unity editor, built in code.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

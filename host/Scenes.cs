@@ -1,3 +1,4 @@
+// Stand-in for the scenes made in the Unity editor, built in code; art and sounds are blank placeholders.
 using System;
 using System.Reflection;
 using UnityEngine;
