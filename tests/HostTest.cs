@@ -47,6 +47,11 @@ public abstract class HostTest : IDisposable
         return GameObject.Find(name);
     }
 
+    protected static bool Shown(string name)
+    {
+        return Find(name) != null;
+    }
+
     protected static bool Logged(string text)
     {
         return Engine.Logs.Any(line => line.Contains(text));

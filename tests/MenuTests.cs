@@ -12,8 +12,6 @@ using Xunit;
 // the in-app test screen and level loading.
 public class MenuTests : HostTest
 {
-    private static bool Shown(string name) => Find(name) != null;
-
     private static LevelItem Item(int level) => Find("Level " + level).GetComponent<LevelItem>();
 
     private static HandlerDataInWorld World(int world) => Find("World " + world).GetComponent<HandlerDataInWorld>();

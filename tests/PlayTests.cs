@@ -18,11 +18,6 @@ public class PlayTests : HostTest
         Run("load GamePlay");
     }
 
-    private static bool Shows(string name)
-    {
-        return Find(name) != null;
-    }
-
     // Quits and starts the game again on the same saved data.
     private void Restart()
     {
@@ -47,10 +42,10 @@ public class PlayTests : HostTest
             }
         }
         Assert.Equal(new[] { 30, 30 }, new[] { shown[1] - shown[0], shown[2] - shown[1] });
-        Assert.True(Shows("PopupWin") && GamePlayManagers.Instance.LockLevel.activeSelf);
+        Assert.True(Shown("PopupWin") && GamePlayManagers.Instance.LockLevel.activeSelf);
         Assert.Equal(0f, Time.timeScale);
         Run("tap Laser");
-        Assert.True(Shows("Handle"));
+        Assert.True(Shown("Handle"));
         Assert.Equal(5, GameData.MaxLevel);
         Assert.Equal(3, GameData.GetStarLevel(4));
     }
@@ -63,32 +58,32 @@ public class PlayTests : HostTest
         Restart();
         Run("tap Settings", "tap Sound");
         Play(2);
-        Assert.True(Shows("PopupRateGame"));
+        Assert.True(Shown("PopupRateGame"));
         Run("wait 0.3", "tap 5 Stars", "wait 0.5");
         Restart();
         Assert.False(GameData.IsSoundOn);
         Play(2);
-        Assert.False(Shows("PopupRateGame"));
+        Assert.False(Shown("PopupRateGame"));
         // Sound on and muted again after rating.
         Run("load MainMenu", "tap Settings", "tap Sound", "tap Sound");
         Restart();
         Play(2);
-        Assert.False(Shows("PopupRateGame") || GameData.IsSoundOn);
+        Assert.False(Shown("PopupRateGame") || GameData.IsSoundOn);
     }
 
     [Fact]
     public void TheRatePopupOpensAtEvenLevelsUntilRated()
     {
         Play(3);
-        Assert.False(Shows("PopupRateGame"));
+        Assert.False(Shown("PopupRateGame"));
         Play(2);
-        Assert.True(Shows("PopupRateGame"));
+        Assert.True(Shown("PopupRateGame"));
         Run("wait 0.3", "tap Close", "wait 0.5");
         Play(4);
-        Assert.True(Shows("PopupRateGame"));
+        Assert.True(Shown("PopupRateGame"));
         Run("wait 0.3", "tap Too Bad", "wait 0.5");
         Play(6);
-        Assert.False(Shows("PopupRateGame"));
+        Assert.False(Shown("PopupRateGame"));
     }
 
     [Fact]
@@ -132,14 +127,14 @@ public class PlayTests : HostTest
     {
         Play(1);
         Run("tap Laser", "turn Laser 45", "wait 2.5");
-        Assert.True(Shows("PopupWin"));
+        Assert.True(Shown("PopupWin"));
         Run("tap Replay");
-        Assert.False(Shows("PopupWin"));
-        Assert.True(Shows("Target(Clone)"));
+        Assert.False(Shown("PopupWin"));
+        Assert.True(Shown("Target(Clone)"));
         Assert.Equal(1, GameData.CurrentLevel);
         Run("tap Laser", "turn Laser 45", "wait 2.5", "tap Next");
         Assert.Equal(2, GameData.CurrentLevel);
-        Assert.True(Shows("Mirror(Clone)") && !Shows("PopupWin"));
+        Assert.True(Shown("Mirror(Clone)") && !Shown("PopupWin"));
     }
 
     [Fact]
@@ -149,16 +144,16 @@ public class PlayTests : HostTest
         Play(10);
         GamePlayManagers.Instance.CheckGameWin();
         Run("tap Next");
-        Assert.True(Shows("PopupWaitForRelease"));
+        Assert.True(Shown("PopupWaitForRelease"));
         Run("tap Close");
-        Assert.True(Shows("ChooseLevel") && !Shows("PopupWaitForRelease"));
+        Assert.True(Shown("ChooseLevel") && !Shown("PopupWaitForRelease"));
         Play(5);
         GameData.CurrentLevel = GameData.MaxLevel = 30;
         GamePlayManagers.Instance.CheckGameWin();
         Run("tap Next");
-        Assert.True(Shows("PopupAlertUnlockWorld"));
+        Assert.True(Shown("PopupAlertUnlockWorld"));
         Run("tap Close");
-        Assert.True(Shows("ChooseLevel") && !Shows("PopupAlertUnlockWorld"));
+        Assert.True(Shown("ChooseLevel") && !Shown("PopupAlertUnlockWorld"));
     }
 
     [Fact]
@@ -167,19 +162,19 @@ public class PlayTests : HostTest
         Play(5);
         var game = GamePlayManagers.Instance;
         Run("tap Pause", "wait 0.3");
-        Assert.True(Shows("PopupPause") && game.LockLevel.activeSelf);
+        Assert.True(Shown("PopupPause") && game.LockLevel.activeSelf);
         Assert.Equal("EASY - 05", Find("Map").GetComponent<Text>().text);
         Assert.Equal(0f, Time.timeScale);
         Run("tap Resume", "wait 0.5");
-        Assert.False(Shows("PopupPause") || game.LockLevel.activeSelf);
+        Assert.False(Shown("PopupPause") || game.LockLevel.activeSelf);
         Assert.Equal(1f, Time.timeScale);
         Run("tap Pause", "wait 0.3", "tap Settings", "wait 0.3");
-        Assert.True(Shows("PopupSetting"));
+        Assert.True(Shown("PopupSetting"));
         Run("tap Close", "wait 0.5", "tap Pause", "wait 0.3", "tap Replay");
         Assert.NotSame(game, GamePlayManagers.Instance);
-        Assert.False(Shows("PopupPause"));
+        Assert.False(Shown("PopupPause"));
         Run("wait 0.3", "tap Pause", "wait 0.3", "tap Menu");
-        Assert.True(Shows("ChooseLevel"));
+        Assert.True(Shown("ChooseLevel"));
     }
 
     [Fact]
@@ -230,11 +225,11 @@ public class PlayTests : HostTest
         Assert.Equal(new[] { "Space2", "PlanetA2", "PlanetB2", "PlanetC2" }, scenery);
         Run("tap Laser", "turn Laser -45", "wait 2.5");
         var effect = Find("FireWoodEffect(Clone)");
-        Assert.True(Shows("Fire") && Shows("Smoke"));
+        Assert.True(Shown("Fire") && Shown("Smoke"));
         Run("wait 1");
-        Assert.True(!Shows("Fire") && Shows("Smoke"));
+        Assert.True(!Shown("Fire") && Shown("Smoke"));
         Run("wait 1");
-        Assert.False(Shows("Smoke"));
+        Assert.False(Shown("Smoke"));
         Run("wait 6");
         Assert.False(effect);
     }
@@ -271,11 +266,11 @@ public class PlayTests : HostTest
         var rate = PopupManager.Instance.PopupRateGamne.GetComponent<RectTransform>();
         Assert.True(rate.sizeDelta.x < 600);
         Run("tap Pause");
-        Assert.True(Shows("PopupRateGame") && !Shows("PopupPause"));
+        Assert.True(Shown("PopupRateGame") && !Shown("PopupPause"));
         Run("wait 0.3");
         Assert.Equal(new Vector2(600, 400), rate.sizeDelta);
         Run("tap Pause");
-        Assert.True(Shows("PopupPause") && !Shows("PopupRateGame"));
+        Assert.True(Shown("PopupPause") && !Shown("PopupRateGame"));
     }
 
     [Fact]
@@ -291,7 +286,7 @@ public class PlayTests : HostTest
         }
         Assert.Equal(7, GameData.CurrentLevel);
         Run("tap Pause", "wait 0.3", "tap Replay", "wait 0.3", "tap Pause", "wait 0.3", "tap Replay");
-        Assert.True(Shows("Fan(Clone)") && !Shows("PopupPause"));
+        Assert.True(Shown("Fan(Clone)") && !Shown("PopupPause"));
         Assert.Equal(1f, Time.timeScale);
         Assert.DoesNotContain(Engine.Logs, l => l.Contains("Exception"));
     }
