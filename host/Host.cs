@@ -19,10 +19,12 @@ public static partial class Host
     static readonly string[] SceneNames = { "MainMenu", "GamePlay", "InAppTest" };
     // Set by the scene builders, so a command that loads a scene runs one more frame.
     static bool loaded;
+    // Console.SetOut wraps the writer it is given, so Main keeps its own.
+    static LogWriter log;
 
     public static void Main()
     {
-        Console.SetOut(new LogWriter(Console.Out));
+        Console.SetOut(log = new LogWriter(Console.Out));
         Console.WriteLine("This program stands in for the Unity player: it runs the game's scripts on the engine stand-in.");
         Console.WriteLine("The scenes made in the Unity editor are built in code. Commands: tap, turn, slide, wait, load, show, quit.");
         Boot(Path.Combine(Directory.GetCurrentDirectory(), "savedata.json"));
@@ -54,9 +56,10 @@ public static partial class Host
             Go("KTInAppTest", null).AddComponent<KTInAppTestCS>();
         });
         Engine.Build(BuildPrefabs);
-        for (int i = 0; i < Levels.Length; i++)
+        // World 1's thirty levels, repeating the ten layouts in order.
+        for (int i = 0; i < 30; i++)
         {
-            Engine.RegisterAsset("LevelData/Level" + (i + 1), Level(Levels[i]));
+            Engine.RegisterAsset("LevelData/Level" + (i + 1), Level(Levels[i % Levels.Length]));
         }
         Engine.RegisterAsset("BackupLevel/Level1", Level(Levels[0]));
         SceneManager.LoadScene("MainMenu");
@@ -115,7 +118,7 @@ public static partial class Host
                 case "show":
                     Console.Out.Flush();
                     // Past the log writer, so repeated lines of the tree stay.
-                    (Console.Out is LogWriter l ? l.Inner : Console.Out).Write(Show());
+                    (log != null ? log.Inner : Console.Out).Write(Show());
                     break;
                 case "quit":
                     Application.Quit();
@@ -143,18 +146,28 @@ public static partial class Host
 
     static void Tap(string name)
     {
-        var b = Find(name, g => g.GetComponent<Button>() != null);
+        // The popup shade covers the screen: while it is up only the popups' buttons take a tap.
+        var pm = PopupManager.Instance;
+        bool shaded = pm != null && pm.BgPopup.gameObject.activeInHierarchy;
+        var b = Find(name, g => g.GetComponent<Button>() != null && (!shaded || g.GetComponentInParent<PopupManager>() != null));
         if (b != null)
         {
+            // In the editor the zoom is hooked to the button's press and release.
+            var zoom = b.GetComponent<AnimationZoomInOut>();
+            if (zoom != null)
+            {
+                zoom.ZoomIn();
+                zoom.ZoomOut();
+            }
             b.GetComponent<Button>().onClick.Invoke();
             return;
         }
-        if (Engine.GuiLabels.Contains(name))
+        if (!shaded && Engine.GuiLabels.Contains(name))
         {
             Engine.ClickGui(name);
             return;
         }
-        var o = Find(name);
+        var o = shaded ? null : Find(name);
         if (o == null)
         {
             Console.WriteLine("No active button or object named '" + name + "'");

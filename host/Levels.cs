@@ -145,6 +145,8 @@ public static partial class Host
         var comet = P["Comet"] = Go("Comet", prefabs);
         comet.AddComponent<Image>().sprite = S("Comet");
         comet.AddComponent<EffectCometFly>();
+        Box(comet, 100, 100, 0, 0, true);
+        comet.AddComponent<Rigidbody2D>();
         for (int i = 0; i < 5; i++)
         {
             var b = Go("StarBlink" + i, prefabs);
@@ -187,8 +189,8 @@ public static partial class Host
         var tg = target.AddComponent<Target>();
         tg.EyeGreen = Pf("EyeGreen", "EyeGreen", 0, 0, 0, null, target.transform).GetComponent<SpriteRenderer>();
         tg.Effect = Pf("Glow", "TargetGlow", 0, 0, 0, null, target.transform).GetComponent<SpriteRenderer>();
-        Fired<Coin>("Coin", 0.5f, 0.5f);
-        Fired<IceCoin>("IceCoin", 0.6f, 0.6f).ObjInstance = P["Coin"];
+        Fired<Coin>("Coin", 0.5f, 0.5f, false);
+        Fired<IceCoin>("IceCoin", 0.6f, 0.6f, false).ObjInstance = P["Coin"];
         Fired<BoxWood>("BoxWood", 0.8f, 0.8f);
         Fired<WoodFire>("WoodFire", 0.8f, 0.4f);
         Fired<Ice>("Ice", 0.8f, 0.8f);

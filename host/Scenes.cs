@@ -196,7 +196,13 @@ public static partial class Host
         levels.SetActive(false);
 
         Stars(Ui("StarEffect", null), false, 1.5f);
-        Ui("CometEffect", null).AddComponent<CometEffect>().Comet = P["Comet"];
+        // Comets fly in pixels, as under a camera canvas, and go back to the pool past the left and bottom edges.
+        var comets = Ui("CometEffect", null);
+        comets.transform.localScale = Vector3.one * 0.01f;
+        comets.AddComponent<CometEffect>().Comet = P["Comet"];
+        var edge = Ui("CometEdge", comets.transform);
+        Box(edge, 100, 1000, -550, 100, true);
+        Box(edge, 1600, 100, 200, -350, true);
     }
 
     static void Stars(GameObject g, bool gamePlay, float every)
@@ -339,7 +345,7 @@ public static partial class Host
         t.LstTutorial = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
-            t.LstTutorial[i] = Go("Step " + (i + 1), tut.transform);
+            t.LstTutorial[i] = Go("Step " + (i + 1), t.Bg.transform);
             Sr(t.LstTutorial[i], "TutorialStep" + (i + 1));
             t.LstTutorial[i].SetActive(false);
         }
@@ -357,7 +363,7 @@ public static partial class Host
         }
         t.InfoReal = Info("InfoReal", out t.HandTouchReal, out t.HandRotateReal);
         t.InfoFake = Info("InfoFake", out t.HandTouchFake, out t.HandRotateFake);
-        t.Hand = Go("Hand", tut.transform).transform;
+        t.Hand = Go("Hand", t.Bg.transform).transform;
         Sr(t.Hand.gameObject, "Hand");
         tut.SetActive(false);
         // While up, it takes every press on the level.

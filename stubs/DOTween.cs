@@ -10,7 +10,7 @@ namespace DG.Tweening
 
     public enum Ease { Linear, InCubic, InQuart, InQuint, OutBack, OutQuad }
 
-    public enum UpdateType { Normal, Late, Fixed }
+    public enum UpdateType { Normal, Fixed }
 
     public class Tween
     {

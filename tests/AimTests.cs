@@ -46,7 +46,7 @@ public class AimTests : HostTest
         Play(2);
         Assert.True(Find("Step 2") != null && Find("Step 1") == null);
         Run("tap Laser");
-        Assert.Null(Find("TutorialBg"));
+        Assert.True(Find("TutorialBg") == null && Find("Step 2") == null);
         GameData.MaxLevel = 3;
         Run("tap Pause", "tap Menu", "tap Level 3");
         Assert.True(Find("Step 3") != null && Find("TutorialBg") != null);
@@ -85,7 +85,7 @@ public class AimTests : HostTest
     [Fact]
     public void SpeedBoundsTheTurnPerFrame()
     {
-        Run("tap Settings", "slide Speed 2", "tap Close");
+        Run("tap Settings", "slide Speed 2", "tap Close", "wait 0.5");
         Play(1);
         Run("tap Laser", "turn Laser 45");
         // The hand moves 1.5 degrees a frame for 30 frames; speed 2 allows 1.

@@ -120,7 +120,7 @@ public class ItemTests : HostTest
         Run("wait 2.5");
         Assert.True(Find("PopupWin") && Logged("play EXPLODE"));
 
-        Play(6);
+        Run("tap Next");
         var bomb = Find("Bomb(Clone)");
         Run("tap FlipLaser", "wait 2.5");
         Assert.True(bomb.activeSelf && Logged("play BURN"));

@@ -73,11 +73,13 @@ public class MenuTests : HostTest
     {
         Run("tap Settings");
         Assert.True(Shown("PopupSetting"));
-        Run("tap Exit");
+        Run("tap Close", "wait 0.5", "tap Exit");
         Assert.True(Shown("PopupExitGame") && !Shown("PopupSetting"));
-        Run("tap Remove Ads");
+        Run("tap Close", "wait 0.5", "tap Remove Ads");
         Assert.True(Shown("PopupRemoveAds") && !Shown("PopupExitGame"));
         Run("tap Store");
+        Assert.False(Logged("open URL"));
+        Run("tap Close", "wait 0.5", "tap Store");
         Assert.True(Logged("open URL market://details?id=" + Application.identifier));
         Run("tap Play");
         Assert.True(Shown("ChooseWorld") && !Shown("MainMenuHome"));
@@ -103,13 +105,13 @@ public class MenuTests : HostTest
     [Fact]
     public void LockedWorldOpensTheUnlockAlertOrAtTheLastLevelTheWaitForRelease()
     {
-        GameData.MaxLevel = 30;
+        GameData.MaxLevel = 29;
         Run("tap Play", "tap World 2");
         Assert.True(Shown("PopupAlertUnlockWorld") && !Shown("ChooseLevel"));
         Assert.True(World(2).LockObj.activeSelf && !World(2).ProcessObj.activeSelf);
         Assert.Equal("WorldLocked", Find("World 2").GetComponent<Image>().sprite.name);
         GameData.MaxLevel = Common.CurrentLevelMax;
-        Run("tap Back", "tap Play", "tap World 2");
+        Run("tap Close", "wait 0.5", "tap Back", "tap Play", "tap World 2");
         Assert.True(Shown("PopupWaitForRelease") && !Shown("ChooseLevel"));
     }
 
@@ -164,13 +166,13 @@ public class MenuTests : HostTest
         Assert.True(Shown("PopupAlertWaitTimeUnlockLevel"));
         Assert.Equal("10 MINUTES TO UNLOCK LEVEL", Find("Time").GetComponent<Text>().text);
         GameData.PreviousTimeUnlockLevel = DateTime.Now.AddMinutes(-65).ToString();
-        Run("tap Level 2");
+        Run("tap Close", "wait 0.5", "tap Level 2");
         Assert.True(Shown("PopupUnlockNewLevel") && !Shown("PopupAlertWaitTimeUnlockLevel"));
         GameData.MaxLevel = 4;
-        Run("tap Back", "tap World 1", "tap Level 5", "tap Unlock", "tap Level 6");
+        Run("tap Close", "wait 0.5", "tap Back", "tap World 1", "tap Level 5", "tap Unlock", "wait 0.5", "tap Level 6");
         Assert.Equal(5, GameData.MaxLevel);
         Assert.Equal("15 MINUTES TO UNLOCK LEVEL", Find("Time").GetComponent<Text>().text);
-        Run("tap Level 5");
+        Run("tap Close", "wait 0.5", "tap Level 5");
         Assert.Equal(5, GameData.CurrentLevel);
         Assert.NotNull(Find("WoodFire(Clone)"));
     }
@@ -238,7 +240,7 @@ public class MenuTests : HostTest
         Action<string> answer = answers.Add;
         KTInApp.SharedController().KTPurchaseFailed += answer;
         KTInApp.SharedController().KTRestorePurchaseFailed += answer;
-        Run("tap Remove Ads", "tap Buy", "tap Restore");
+        Run("tap Remove Ads", "tap Buy", "tap Restore", "tap Close", "wait 0.5");
         KTInApp.SharedController().KTPurchaseFailed -= answer;
         KTInApp.SharedController().KTRestorePurchaseFailed -= answer;
         Assert.Equal(new[] { Common.RemoveAdsId + ": no store on this machine", "no store on this machine" }, answers);
@@ -261,7 +263,7 @@ public class MenuTests : HostTest
         Assert.False(GameData.IsPurchasedRemoveAds);
         WinLevel1();
         // In the next level, so the win popup's listener of the last one has gone with its scene.
-        Run("tap Next", "tap Close", "tap Laser", "turn Laser -30");
+        Run("tap Next", "tap Close", "wait 0.5", "tap Laser", "turn Laser -30");
         Raise("KTRestorePurchaseSuccessful", Common.RemoveAdsId);
         Assert.True(GameData.IsPurchasedRemoveAds);
         Run("wait 2.5");
@@ -286,7 +288,7 @@ public class MenuTests : HostTest
     [Fact]
     public void LevelBuildsItsDataUnderMapsAndLevel1TheBackupWhileShowFake()
     {
-        Assert.Equal(10, Common.CurrentLevelMax);
+        Assert.Equal(30, Common.CurrentLevelMax);
         Engine.RegisterAsset("BackupLevel/Level1", Resources.Load<AssetLevelData>("LevelData/Level3"));
         Run("tap Play", "tap World 1", "tap Level 1");
         Assert.Equal(7, Find("Maps").transform.childCount);
@@ -295,6 +297,9 @@ public class MenuTests : HostTest
         GameData.IsShowFake = false;
         Run("tap Pause", "tap Replay");
         Assert.Null(Find("Magnet(Clone)"));
+        Assert.Equal(new Vector3(-2.5f, 0, 0), Find("Target(Clone)").transform.position);
+        GameData.MaxLevel = 11;
+        Run("tap Pause", "tap Menu", "tap Level 11");
         Assert.Equal(new Vector3(-2.5f, 0, 0), Find("Target(Clone)").transform.position);
     }
 }

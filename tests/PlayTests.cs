@@ -91,7 +91,7 @@ public class PlayTests : HostTest
     {
         Play(5);
         var game = GamePlayManagers.Instance;
-        foreach (var (level, star, opens) in new[] { (30, 1, false), (30, 2, true), (60, 2, true), (90, 1, false), (45, 0, true) })
+        foreach (var (level, star, opens) in new[] { (60, 1, false), (60, 2, true), (90, 1, false), (45, 0, true) })
         {
             for (var i = level - 29; i < level; i++)
             {
@@ -141,14 +141,14 @@ public class PlayTests : HostTest
     public void NextAtTheEndOfTheGameOrOfAWorldAlertsAndCloseGoesToTheLevelList()
     {
         GameData.IsCloseRatePopup = true;
-        Play(10);
+        Play(30);
         GamePlayManagers.Instance.CheckGameWin();
         Run("tap Next");
         Assert.True(Shown("PopupWaitForRelease"));
         Run("tap Close");
         Assert.True(Shown("ChooseLevel") && !Shown("PopupWaitForRelease"));
         Play(5);
-        GameData.CurrentLevel = GameData.MaxLevel = 30;
+        GameData.CurrentLevel = GameData.MaxLevel = 60;
         GamePlayManagers.Instance.CheckGameWin();
         Run("tap Next");
         Assert.True(Shown("PopupAlertUnlockWorld"));
@@ -215,6 +215,11 @@ public class PlayTests : HostTest
         ice.position = new Vector3(1, 0.6f, 0);
         Run("wait 0.5", "tap Undo", "tap Yes");
         Assert.Equal(new Vector3(1, 0.6f, 0), ice.position);
+        // A collected coin stays collected: its star and undo are not taken back.
+        GameData.IsCloseRatePopup = true;
+        Play(4);
+        Run("wait 0.5", "tap Laser", "turn Laser 45", "wait 1.5", "tap Undo", "tap Yes", "wait 1.5");
+        Assert.Equal(1, GamePlayManagers.Instance.CurrentStar);
     }
 
     [Fact]
@@ -265,11 +270,16 @@ public class PlayTests : HostTest
         Play(2);
         var rate = PopupManager.Instance.PopupRateGamne.GetComponent<RectTransform>();
         Assert.True(rate.sizeDelta.x < 600);
+        // The shade takes taps; behind it, Pause waits for the opening.
+        var pause = Find("Pause").GetComponent<Button>().onClick;
         Run("tap Pause");
+        pause.Invoke();
         Assert.True(Shown("PopupRateGame") && !Shown("PopupPause"));
         Run("wait 0.3");
         Assert.Equal(new Vector2(600, 400), rate.sizeDelta);
         Run("tap Pause");
+        Assert.True(Shown("PopupRateGame") && !Shown("PopupPause"));
+        pause.Invoke();
         Assert.True(Shown("PopupPause") && !Shown("PopupRateGame"));
     }
 

@@ -76,15 +76,13 @@ namespace UnityEngine
 
     public enum ForceMode2D
     {
-        Force,
-        Impulse
+        Force
     }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
         public float angularVelocity;
-        public float mass = 1;
         Vector2 force;
         float torque;
 
@@ -106,33 +104,19 @@ namespace UnityEngine
 
         public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
         {
-            if (mode == ForceMode2D.Force)
-            {
-                force += f;
-            }
-            else
-            {
-                velocity += f / mass;
-            }
+            force += f;
         }
 
-        // Mass stands in for the rotational inertia.
-        public void AddTorque(float t, ForceMode2D mode = ForceMode2D.Force)
+        public void AddTorque(float t)
         {
-            if (mode == ForceMode2D.Force)
-            {
-                torque += t;
-            }
-            else
-            {
-                angularVelocity += t / mass;
-            }
+            torque += t;
         }
 
         internal void Step(float dt)
         {
-            velocity += force * dt / mass;
-            angularVelocity += torque * dt / mass;
+            // Unit mass and inertia.
+            velocity += force * dt;
+            angularVelocity += torque * dt;
             force = Vector2.zero;
             torque = 0;
             // Bodies at rest are not written back, so their transforms do not drift.

@@ -1,11 +1,10 @@
 // Stand-in for Unity's Transform and RectTransform: local position, rotation and scale that
 // compose through the parents into world values.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
@@ -147,11 +146,6 @@ namespace UnityEngine
                 return;
             parentTransform.children.Remove(this);
             parentTransform.children.Add(this);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToArray().GetEnumerator();
         }
 
         // Turns this object's Transform into a RectTransform, as adding a UI component does.
