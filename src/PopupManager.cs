@@ -140,6 +140,7 @@ public class PopupManager : MonoBehaviour
         ResetStatePopup();
         AnimationBgPopup();
         PopupUnlockNewLevel.gameObject.SetActive(true);
+        PopupUnlockNewLevel.GetComponent<UnlockLevelPopup>().LevelObj = obj;
     }
 
     public void OpenPopupWaitRelease()

@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class UnlockLevelPopup : MonoBehaviour
 {
+    public GameObject LevelObj;
+
     void Start()
     {
 
@@ -13,5 +15,7 @@ public class UnlockLevelPopup : MonoBehaviour
 
         GameData.MaxLevel++;
         GameData.SetAgainTimeUnlockLevel();
+        LevelObj.GetComponent<LevelItem>().RestartStateLevel();
+        LevelObj.GetComponent<LevelItem>().CalculatorStateLevel();
     }
 }

@@ -169,7 +169,10 @@ public class MenuTests : HostTest
         Run("tap Close", "wait 0.5", "tap Level 2");
         Assert.True(Shown("PopupUnlockNewLevel") && !Shown("PopupAlertWaitTimeUnlockLevel"));
         GameData.MaxLevel = 4;
-        Run("tap Close", "wait 0.5", "tap Back", "tap World 1", "tap Level 5", "tap Unlock", "wait 0.5", "tap Level 6");
+        Run("tap Close", "wait 0.5", "tap Back", "tap World 1", "tap Level 5", "tap Unlock");
+        var unlocked = Find("Level 5").GetComponent<LevelItem>();
+        Assert.True(unlocked.LevelTxt.activeSelf && unlocked.LockLevel.color.a == 0);
+        Run("wait 0.5", "tap Level 6");
         Assert.Equal(5, GameData.MaxLevel);
         Assert.Equal("15 MINUTES TO UNLOCK LEVEL", Find("Time").GetComponent<Text>().text);
         Run("tap Close", "wait 0.5", "tap Level 5");
