@@ -56,8 +56,8 @@ public static partial class Host
             Go("KTInAppTest", null).AddComponent<KTInAppTestCS>();
         });
         Engine.Build(BuildPrefabs);
-        // World 1's thirty levels, repeating the ten layouts in order.
-        for (int i = 0; i < 30; i++)
+        // Every level world 1 lists, repeating the ten layouts in order.
+        for (int i = 0; i < Common.SizeLevelInWorld; i++)
         {
             Engine.RegisterAsset("LevelData/Level" + (i + 1), Level(Levels[i % Levels.Length]));
         }
