@@ -295,6 +295,7 @@ public class GameData : MonoBehaviour
 
     public static void SetCurrentLevel(int level)
     {
+        _CurrentLevel = level;
         PlayerPrefs.SetInt(Common.CurrentLevel, level);
     }
 
@@ -305,6 +306,7 @@ public class GameData : MonoBehaviour
 
     public static void SetMaxLevel(int level)
     {
+        _MaxLevel = level;
         PlayerPrefs.SetInt(Common.MaxLevel, level);
     }
 

@@ -208,15 +208,19 @@ public class GamePlayManagers : MonoBehaviour
         Common.IsOpenPopupInGamePlay = true;
         Time.timeScale = 0;
 
-        if (GameData.CurrentLevel == GameData.MaxLevel && GameData.CurrentLevel < Common.SizeLevel)
+        if (GameData.CurrentLevel == GameData.MaxLevel)
         {
-            if (GameData.CurrentLevel != Common.CurrentLevelMax)
+            if (GameData.CurrentLevel != Common.CurrentLevelMax && GameData.CurrentLevel < Common.SizeLevel)
             {
                 CheckStateMaxLevelInWorld(GameData.CurrentLevel);
             }
             else
             {
                 YouCanNextLevel = false;
+                if (GameData.GetStarLevel(GameData.CurrentLevel) < CurrentStar)
+                {
+                    GameData.SetStarLevel(GameData.CurrentLevel, CurrentStar);
+                }
             }
         }
         else if (GameData.CurrentLevel < GameData.MaxLevel)

@@ -53,9 +53,8 @@ public class MainMenu : MonoBehaviour {
         }
         else
         {
-            Common.BackToFromGamePlay = false;
-
             OpenChooseLevel();
+            Common.BackToFromGamePlay = false;
         }
 
     }

@@ -63,6 +63,8 @@ public class PopupManager : MonoBehaviour
     void AnimationBgPopup()
     {
         BgPopup.gameObject.SetActive(true);
+        // A closing fade still running would hide this popup when it ends.
+        BgPopup.DOKill();
         BgPopup.DOFade(0.8f, 0.6f).SetUpdate(true);
     }
 

@@ -91,7 +91,7 @@ public class PlayTests : HostTest
     {
         Play(5);
         var game = GamePlayManagers.Instance;
-        foreach (var (level, star, opens) in new[] { (60, 1, false), (60, 2, true), (90, 1, false), (45, 0, true) })
+        foreach (var (level, star, opens) in new[] { (30, 3, false), (60, 1, false), (60, 2, true), (90, 1, false), (45, 0, true) })
         {
             for (var i = level - 29; i < level; i++)
             {
@@ -168,7 +168,8 @@ public class PlayTests : HostTest
         Run("tap Resume", "wait 0.5");
         Assert.False(Shown("PopupPause") || game.LockLevel.activeSelf);
         Assert.Equal(1f, Time.timeScale);
-        Run("tap Pause", "wait 0.3", "tap Settings", "wait 0.3");
+        // Settings tapped while the resumed popup still closes stays open.
+        Run("tap Pause", "wait 0.3", "tap Resume", "tap Settings", "wait 0.6");
         Assert.True(Shown("PopupSetting"));
         Run("tap Close", "wait 0.5", "tap Pause", "wait 0.3", "tap Replay");
         Assert.NotSame(game, GamePlayManagers.Instance);
