@@ -36,11 +36,11 @@ public class MusicManager : MonoBehaviour
         StopMusic();
         if (BgMusic.Equals("MUSIC"))
         {
-            currentAudio_Sound = SoundManager1.GetAudio(SoundManager1.PlaySound(MusicMainMenu));
+            currentAudio_Sound = EazyTools.SoundManager.SoundManager.GetAudio(EazyTools.SoundManager.SoundManager.PlaySound(MusicMainMenu));
         }
         else if (BgMusic.Equals("MUSIC"))
         {
-            currentAudio_Sound = SoundManager1.GetAudio(SoundManager1.PlaySound(MusicGamePlay));
+            currentAudio_Sound = EazyTools.SoundManager.SoundManager.GetAudio(EazyTools.SoundManager.SoundManager.PlaySound(MusicGamePlay));
         }
     }
 
@@ -61,7 +61,7 @@ public class MusicManager : MonoBehaviour
         switch (sound)
         {
             case "CLICK":
-                SoundManager1.PlayUISound(lstClipUI[1]);
+                EazyTools.SoundManager.SoundManager.PlayUISound(lstClipUI[1]);
                 break;
 
         }
@@ -76,52 +76,52 @@ public class MusicManager : MonoBehaviour
         switch (sound)
         {
             case "FAN":
-                SoundManager1.PlaySound(lstClipEffect[3]);
+                EazyTools.SoundManager.SoundManager.PlaySound(lstClipEffect[3]);
                 break;
             case "SWITCH":
-                SoundManager1.PlaySound(lstClipEffect[10]);
+                EazyTools.SoundManager.SoundManager.PlaySound(lstClipEffect[10]);
                 break;
             case "THUD-STEEL":
-                SoundManager1.PlaySound(lstClipEffect[16]);
+                EazyTools.SoundManager.SoundManager.PlaySound(lstClipEffect[16]);
                 break;
             case "STEAM":
-                SoundManager1.PlaySound(lstClipEffect[9]);
+                EazyTools.SoundManager.SoundManager.PlaySound(lstClipEffect[9]);
                 break;
             case "EXPLODE":
-                SoundManager1.PlaySound(lstClipEffect[7]);
+                EazyTools.SoundManager.SoundManager.PlaySound(lstClipEffect[7]);
                 break;
             case "SPARK":
-                SoundManager1.PlaySound(lstClipEffect[8]);
+                EazyTools.SoundManager.SoundManager.PlaySound(lstClipEffect[8]);
                 break;
             case "LOGIC":
-                SoundManager1.PlaySound(lstClipEffect[18]);
+                EazyTools.SoundManager.SoundManager.PlaySound(lstClipEffect[18]);
                 break;
             case "SHATTER":
-                SoundManager1.PlaySound(lstClipEffect[1]);
+                EazyTools.SoundManager.SoundManager.PlaySound(lstClipEffect[1]);
                 break;
             case "BURN":
-                SoundManager1.PlaySound(lstClipEffect[0]);
+                EazyTools.SoundManager.SoundManager.PlaySound(lstClipEffect[0]);
                 break;
             case "THUD-COIN":
-                SoundManager1.PlaySound(lstClipEffect[12]);
+                EazyTools.SoundManager.SoundManager.PlaySound(lstClipEffect[12]);
                 break;
             case "DOOR":
-                SoundManager1.PlaySound(lstClipEffect[6]);
+                EazyTools.SoundManager.SoundManager.PlaySound(lstClipEffect[6]);
                 break;
             case "SWORD":
-                SoundManager1.PlaySound(lstClipEffect[19]);
+                EazyTools.SoundManager.SoundManager.PlaySound(lstClipEffect[19]);
                 break;
             case "MAGNET":
-                SoundManager1.PlaySound(lstClipEffect[2]);
+                EazyTools.SoundManager.SoundManager.PlaySound(lstClipEffect[2]);
                 break;
             case "DING":
-                SoundManager1.PlaySound(lstClipEffect[5]);
+                EazyTools.SoundManager.SoundManager.PlaySound(lstClipEffect[5]);
                 break;
         }
     }
 
     public void StopSoundGame(int id)
     {
-        SoundManager1.GetAudio(id).Stop();
+        EazyTools.SoundManager.SoundManager.GetAudio(id).Stop();
     }
 }

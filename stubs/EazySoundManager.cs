@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace EazyTools.SoundManager
 {
-    public static class SoundManager1
+    public static class SoundManager
     {
         static readonly Dictionary<int, Audio> audios = new Dictionary<int, Audio>();
 
