@@ -12,15 +12,15 @@ public class BoxMetal : MonoBehaviour {
     /// </summary>
     void OnCollisionEnter2D(Collision2D collision)
     {
-        float magnipublic = 0;
+        float force = 0;
         foreach (ContactPoint2D contact in collision.contacts)
         {
-            magnipublic += contact.normalImpulse;
+            force += contact.normalImpulse;
         }
 
         // chỗ này là áp lực nếu quá nhỏ thì k phát ra gì cả, nếu quá thì nó phát ra âm thanh , mục đích là tránh cho
         //mình k bị nhuễ âm thanh lung tung khi dồn vào nhau
-        if (magnipublic > 1f)
+        if (force > 1f)
         {
             SoundManager.PlaySound("THUD-STEEL", true);
         }

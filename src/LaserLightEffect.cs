@@ -62,9 +62,9 @@ public class LaserLightEffect : Laser
             if (f == 1f)
             {
                 lastColorChangeTime = Time.time;
-                float num = sourceAlpha;
+                float oldSourceAlpha = sourceAlpha;
                 sourceAlpha = goalAlpha;
-                goalAlpha = num;
+                goalAlpha = oldSourceAlpha;
             }
         }
 

@@ -11,12 +11,12 @@ public class PoppedUp : MonoBehaviour,IAction {
     private bool isFinishAction;
     public float AngleThrow;
     private float angleOld;
-    private bool flag = false;
+    private bool isThrown = false;
     private float time;
     public float Speed;
     // Use this for initialization
     void Start () {
-        flag = false;
+        isThrown = false;
         float angl = this.transform.localEulerAngles.z;
         // localEulerAngles is in 0..360; this maps it to -180..180, e.g. 350 becomes -10.
         if(angl > 180)
@@ -43,7 +43,7 @@ public class PoppedUp : MonoBehaviour,IAction {
         // Blocks a new trigger until the return tween has finished.
         if (isFinishAction)
         {
-            flag = true;
+            isThrown = true;
             isFinishAction = false;
             SoundManager.PlaySound("SWORD", true);
             // Fixed update keeps the rigidbody rotation in step with physics.

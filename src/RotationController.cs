@@ -18,7 +18,7 @@ public class RotationController : MonoBehaviour
 
 
     private float speedAfterChanged;
-    private bool flag;
+    private bool isFirstTouch;
 
     void Awake()
     {
@@ -28,7 +28,7 @@ public class RotationController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        flag = true;
+        isFirstTouch = true;
         SpeedRotation = GameData.CurrentSpeedRotate;
         speedAfterChanged = SpeedRotation * 5 / 10;
         tfParent = transform.parent;
@@ -52,9 +52,9 @@ public class RotationController : MonoBehaviour
     {
         isTouchSwap = true;
         time = 0;
-        if (flag)
+        if (isFirstTouch)
         {
-            flag = false;
+            isFirstTouch = false;
             if(GamePlayManagers.Instance.Tutorial.activeSelf && GamePlayManagers.Instance.Tutorial.GetComponent<Tutorial>().Bg.activeSelf)
             {
                 GamePlayManagers.Instance.Tutorial.GetComponent<Tutorial>().HandlerTutorial();

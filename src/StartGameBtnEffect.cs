@@ -5,20 +5,20 @@ using DG.Tweening;
 public class StartGameBtnEffect : MonoBehaviour
 {
 	public Image EffectOrange;
-	bool flag;
+	bool isFadingOut;
 
     void Start()
     {
-		flag = false;
+		isFadingOut = false;
 
 		AnimationBtn();
     }
 
 	void AnimationBtn()
 	{
-		flag = !flag;
+		isFadingOut = !isFadingOut;
 
-		EffectOrange.DOFade((flag) ? 0 : 1, 0.5f).OnComplete(() => {
+		EffectOrange.DOFade((isFadingOut) ? 0 : 1, 0.5f).OnComplete(() => {
 			AnimationBtn();
 		});
 	}

@@ -11,20 +11,20 @@ public class Target : MonoBehaviour, IAction
 	public SpriteRenderer EyeGreen;
 	public SpriteRenderer Effect;
 
-	bool flag;
+	bool isFadingIn;
 	void Start()
     {
 		EffectTarget();
 
-		flag = true;
+		isFadingIn = true;
 	}
 
 	void EffectTarget()
 	{
-		flag = !flag;
+		isFadingIn = !isFadingIn;
 
-		EyeGreen.DOFade((flag) ? 1 : 0, 1);
-        Effect.DOFade((flag) ? 1 : 0, 1).OnComplete(() => {
+		EyeGreen.DOFade((isFadingIn) ? 1 : 0, 1);
+        Effect.DOFade((isFadingIn) ? 1 : 0, 1).OnComplete(() => {
             EffectTarget();
         });
     }
