@@ -10,7 +10,7 @@ public class Bomb : MonoBehaviour, IAction {
     public void Action()
     {
         SoundManager.PlaySound("BURN", true);
-        GameObject g = Instantiate(GamePlayManagers.Instance.FireWoodEffect, this.transform.position, Quaternion.identity) as GameObject;
+        GameObject g = Instantiate(GamePlayManagers.Instance.FireWoodEffect, this.transform.position, Quaternion.identity);
         // The fire effect is parented to the bomb, so it follows it and is hidden with it.
         g.transform.SetParent(this.transform);
         StartCoroutine(IEExlpsion());

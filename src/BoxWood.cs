@@ -10,7 +10,7 @@ public class BoxWood : MonoBehaviour, IAction
     public void Action()
     {
         SoundManager.PlaySound("BURN", true);
-        GameObject g = Instantiate(GamePlayManagers.Instance.FireWoodEffect, this.transform.position, Quaternion.identity) as GameObject;
+        GameObject g = Instantiate(GamePlayManagers.Instance.FireWoodEffect, this.transform.position, Quaternion.identity);
         // Parented, so the fire moves with the box and hides with it.
         g.transform.SetParent(this.transform);
         StartCoroutine(IEDeactiveObj());

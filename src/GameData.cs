@@ -369,8 +369,7 @@ public class GameData : MonoBehaviour
 
     public static int TimeUnlockNewLevel()
     {
-        var time = (int)DateTime.Now.Subtract(DateTime.Parse(PreviousTimeUnlockLevel)).TotalMinutes;
-        return time;
+        return (int)DateTime.Now.Subtract(DateTime.Parse(PreviousTimeUnlockLevel)).TotalMinutes;
     }
 
     #endregion
@@ -456,11 +455,9 @@ public class GameData : MonoBehaviour
 
     private string GetUrlJsonData()
     {
-        var url = string.Empty;
         Debug.LogError("GetUrlJsonData");
         Debug.LogError("UNITY_EDITOR");
-        url = Application.dataPath + "/StreamingAssets/AdsStore.json";
-        return url;
+        return Application.dataPath + "/StreamingAssets/AdsStore.json";
     }
 
 

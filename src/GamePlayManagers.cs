@@ -93,15 +93,14 @@ public class GamePlayManagers : MonoBehaviour
             }
         }
 
-        var TargetArr = FindObjectsOfType<Target>();
-        num_Target = TargetArr.Length;
+        num_Target = FindObjectsOfType<Target>().Length;
         SaveItemUndo();
     }
 
     private void RegisterEvent()
     {
-        this.RegisterListener(EventID.Laser_Hit_Cosmic, (param) => EventLaserHitCosmic((GameDataMessenger)param));
-        this.RegisterListener(EventID.Laser_Exit_Cosmic, (param) => EventLaserExitCosmic((GameDataMessenger)param));
+        this.RegisterListener(EventID.Laser_Hit_Cosmic, (param) => EventLaserHitCosmic(param));
+        this.RegisterListener(EventID.Laser_Exit_Cosmic, (param) => EventLaserExitCosmic(param));
 
         this.RegisterListener(EventID.GameWin, (param) => CheckGameWin());
     }

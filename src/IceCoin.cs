@@ -16,7 +16,7 @@ public class IceCoin : MonoBehaviour, IAction
 	private IEnumerator IEInstanceCoin()
 	{
 		yield return new WaitForSeconds(2f);
-		var obj = Instantiate(ObjInstance, this.transform.position, Quaternion.Euler(Vector3.zero));
+		Instantiate(ObjInstance, this.transform.position, Quaternion.Euler(Vector3.zero));
 		gameObject.SetActive(false);
 	}
 }

@@ -60,8 +60,6 @@ public class LevelItem : MonoBehaviour
         {
             LockLevel.color = new Color(1, 1, 1, 0);
         }
-
-        var countStar = GameData.GetStarLevel(calculatorLevel);
     }
 
     public void PlayGame()
