@@ -86,7 +86,7 @@ public class ChooseWorld : MonoBehaviour {
     int CalculatorCurrentPage()
     {
         //Tính xem hiện tại mình đang ở world nào,sau đó tính xem quay lại world đó thì sẽ ở page mấy của world đó
-        int levelInWorldCurrent = GameData.CurrentLevel - (Common.CurrentWorldClickToOpenLevelChoose - 1) * 30;
+        int levelInWorldCurrent = GameData.CurrentLevel - (Common.CurrentWorldClickToOpenLevelChoose - 1) * Common.SizeLevelInWorld;
 
         // Ten levels per page. For example, level 45 in world 2 gives 45 - 30 = 15, which is page
         // 1.

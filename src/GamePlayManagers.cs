@@ -240,9 +240,9 @@ public class GamePlayManagers : MonoBehaviour
         if (level == 30 || level == 60 || level == 90 || level == 120)
         {
             var totalStar = 0;
-            for (var i = level; i > level - 30; i--) totalStar += GameData.GetStarLevel(i);
+            for (var i = level; i > level - Common.SizeLevelInWorld; i--) totalStar += GameData.GetStarLevel(i);
 
-            if (totalStar >= 80)
+            if (totalStar >= Common.LevelUnlockNextWorld)
             {
                 YouCanNextLevel = true;
                 GameData.MaxLevel++;

@@ -15,7 +15,7 @@ public class GamePlayUI : MonoBehaviour
     {
         SetBackGround();
 
-        var level = GameData.CurrentLevel - (Common.CurrentWorldClickToOpenLevelChoose - 1) * 30;
+        var level = GameData.CurrentLevel - (Common.CurrentWorldClickToOpenLevelChoose - 1) * Common.SizeLevelInWorld;
         if (level < 10)
         {
             CurrentLevelTxt.text = "LEVEL 0" + level;

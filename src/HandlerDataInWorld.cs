@@ -33,7 +33,7 @@ public class HandlerDataInWorld : MonoBehaviour
 
             var data = 0;
             var indexLevel = Common.SizeLevelInWorld * (World - 1) + 1;
-            for (var i = indexLevel; i < indexLevel + 30; i++)
+            for (var i = indexLevel; i < indexLevel + Common.SizeLevelInWorld; i++)
                 data += GameData.GetStarLevel(i);
             CurrentStarTxt.text = "" + data;
 

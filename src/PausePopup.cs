@@ -49,7 +49,7 @@ public class PausePopup : MonoBehaviour
         }
         // Each world holds 30 levels, so this gives the level within the world, e.g. world 2,
         // level 35 gives 5.
-        int indexLevel = GameData.CurrentLevel - (Common.CurrentWorldClickToOpenLevelChoose - 1) * 30;
+        int indexLevel = GameData.CurrentLevel - (Common.CurrentWorldClickToOpenLevelChoose - 1) * Common.SizeLevelInWorld;
         // Pads to two digits, so the example shows "NORMAL - 05".
         if (indexLevel < 10)
         {

@@ -61,7 +61,7 @@ public class SelectLevel : MonoBehaviour
 
     int CalculatorCurrentPage()
     {
-        int levelCurrentOfWorldCurrent = GameData.CurrentLevel - (Common.CurrentWorldClickToOpenLevelChoose - 1) * 30;
+        int levelCurrentOfWorldCurrent = GameData.CurrentLevel - (Common.CurrentWorldClickToOpenLevelChoose - 1) * Common.SizeLevelInWorld;
         if (levelCurrentOfWorldCurrent <= 30 && levelCurrentOfWorldCurrent > 20)
         {
             return 2;
