@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs 11 and 12: the tutorial, and aiming: the handle, turning, flip lasers and the beam.
+// The tutorial, and aiming: the handle, turning, flip lasers and the beam.
 public class AimTests : HostTest
 {
     // Opens the level from the level list; even levels first close the rate popup.

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13 to 17: what the beam sets off, switches and what they drive, the cosmic door, the
+// What the beam sets off, switches and what they drive, the cosmic door, the
 // magnet and the collision reactions, played in the host's levels (README: levels and solutions).
 public class ItemTests : HostTest
 {

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using Xunit;
 
-// Jobs 1 to 10: start and saved data, home, worlds, levels, settings, sound, exit, remove ads,
+// Start and saved data, home, worlds, levels, settings, sound, exit, remove ads,
 // the in-app test screen and level loading.
 public class MenuTests : HostTest
 {

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-// Job 23: the calls the game offers to other code.
+// The calls the game offers to other code.
 public class OtherCodeTests : HostTest
 {
     // Answers each request on 127.0.0.1 with the given status and body; the test's proxy setting

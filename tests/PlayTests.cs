@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 18 to 22 and 24: winning and saving progress, the win and pause popups, undo, effects
+// Winning and saving progress, the win and pause popups, undo, effects
 // and native ads, played in the host's levels (README: levels and solutions).
 public class PlayTests : HostTest
 {
