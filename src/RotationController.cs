@@ -39,10 +39,10 @@ public class RotationController : MonoBehaviour
 
     void RegisterListener()
     {
-        this.RegisterListener(EventID.Choose_Swap, (param) => EventChooseWrap());
+        this.RegisterListener(EventID.Choose_Swap, (param) => EventChooseSwap());
     }
 
-    void EventChooseWrap()
+    void EventChooseSwap()
     {
         handlerAcitveSwap.isActiveSwap = false;
         gameObject.SetActive(false);
